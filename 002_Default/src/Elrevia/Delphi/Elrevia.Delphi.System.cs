@@ -1,0 +1,125 @@
+namespace Elrevia.Delphi
+{
+	using System;
+	using System.IO;
+	
+	
+	[TUnitName("Elrevia.Delphi.System")]
+	public class EEndOfFile : ERuntimeError
+	{
+		
+		public EEndOfFile()
+		{
+		}
+		
+		public EEndOfFile(string message) : 
+				base(message)
+		{
+		}
+		
+		public EEndOfFile(string message, Exception innerException) : 
+				base(message, innerException)
+		{
+		}
+	}
+	
+	[TUnitName("Elrevia.Delphi.System")]
+	public class EDiskFull : ERuntimeError
+	{
+		
+		public EDiskFull()
+		{
+		}
+		
+		public EDiskFull(string message) : 
+				base(message)
+		{
+		}
+		
+		public EDiskFull(string message, Exception innerException) : 
+				base(message, innerException)
+		{
+		}
+	}
+	
+	[TUnitName("Elrevia.Delphi.System")]
+	public class EInvalidInput : ERuntimeError
+	{
+		
+		public EInvalidInput()
+		{
+		}
+		
+		public EInvalidInput(string message) : 
+				base(message)
+		{
+		}
+		
+		public EInvalidInput(string message, Exception innerException) : 
+				base(message, innerException)
+		{
+		}
+	}
+	
+	[TUnitName("Elrevia.Delphi.System")]
+	public class EClassDelegatorError : Exception
+	{
+		
+		public EClassDelegatorError()
+		{
+		}
+		
+		public EClassDelegatorError(string message) : 
+				base(message)
+		{
+		}
+		
+		public EClassDelegatorError(string message, Exception innerException) : 
+				base(message, innerException)
+		{
+		}
+	}
+	
+	internal class FileTextDevice : ITextDeviceFactory
+	{
+		public int Open(Text t, ushort Mode) { int result = 0;
+			if (t.Mode - 0xD7B1 <= 2) {
+				if (Mode == 0xD7B1) {
+					// The reader uses AnsiEncoding, and the true argument lets a byte order mark
+					// override it.
+					t.Reader = new StreamReader(t.Filename, Elrevia.Delphi.Units.System.AnsiEncoding, true);
+					t.Writer = null;
+				}
+				else if ((Mode & 0xD7B2) == 0xD7B2) {
+					// When Mode is 0xD7B3, the file is appended to instead of overwritten.
+					t.Writer = new StreamWriter(t.Filename, Mode == 0xD7B3);
+					t.Reader = null;
+				}
+				if (result == 0) {
+					t.Mode = Mode;
+				}
+			}
+			return result;
+		}
+		
+		public int Close(Text t) {
+			if (t.Reader != null) {
+				((StreamReader)t.Reader).BaseStream.Close();
+			}
+			if (t.Writer != null) {
+				((StreamWriter)t.Writer).BaseStream.Close();
+			}
+			// Both are cleared and Mode is set to 0xD7B0 so that a later Open test sees the device
+			// as closed.
+			t.Reader = null;
+			t.Writer = null;
+			t.Mode = 0xD7B0;
+			int result = 0;
+			return result;
+		}
+		
+		public FileTextDevice()
+		{
+		}
+	}
+}
