@@ -64,6 +64,13 @@ namespace MasterPage1
 		}
 
  	}
+
+	namespace Units
+	{
+		public static class MasterPage1
+		{
+		}
+	}
 }
 namespace Default
 {

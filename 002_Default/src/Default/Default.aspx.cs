@@ -7,18 +7,18 @@ namespace Default
 	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using FirebirdSql.Data.Firebird;
+	using FirebirdSql.Data.FirebirdClient;
 	
 	
 	[TUnitName("Default")]
 	public class TFrmDefault : System.Web.UI.Page
 	{		
-		protected FirebirdSql.Data.Firebird.FbConnection conn;
+		protected FirebirdSql.Data.FirebirdClient.FbConnection conn;
 		
 		private void InitializeComponent()
 		{
 			System.Configuration.AppSettingsReader configurationAppSettings = new System.Configuration.AppSettingsReader();
-			this.conn = new FirebirdSql.Data.Firebird.FbConnection();
+			this.conn = new FirebirdSql.Data.FirebirdClient.FbConnection();
 			this.conn.ConnectionString = ((string)(configurationAppSettings.GetValue("conn.ConnectionString", typeof(string))));
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
@@ -44,5 +44,8 @@ namespace Default
 	
 	namespace Units
 	{
+		public static class Default
+		{
+		}
 	}
 }

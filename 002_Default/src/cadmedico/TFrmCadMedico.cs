@@ -4,7 +4,7 @@ using System.Data;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using FirebirdSql.Data.Firebird;
+using FirebirdSql.Data.FirebirdClient;
 namespace cadmedico
 {
 	public class TFrmCadMedico : System.Web.UI.Page
@@ -14,13 +14,13 @@ namespace cadmedico
 		protected System.Web.UI.WebControls.DropDownList dropSexo;
 		protected System.Web.UI.WebControls.DropDownList dropEspecialidade;
 		protected System.Web.UI.WebControls.Button btnSalvar;
-		protected FirebirdSql.Data.Firebird.FbConnection conn;
-		protected FirebirdSql.Data.Firebird.FbDataAdapter FbDataAdapter1;
-		protected FirebirdSql.Data.Firebird.FbCommand FbCommand1;
-		protected FirebirdSql.Data.Firebird.FbCommand FbCommand2;
-		protected FirebirdSql.Data.Firebird.FbCommand FbCommand3;
-		protected FirebirdSql.Data.Firebird.FbCommand FbCommand4;
-		protected FirebirdSql.Data.Firebird.FbCommand cmdEspecialidade;
+		protected FirebirdSql.Data.FirebirdClient.FbConnection conn;
+		protected FirebirdSql.Data.FirebirdClient.FbDataAdapter FbDataAdapter1;
+		protected FirebirdSql.Data.FirebirdClient.FbCommand FbCommand1;
+		protected FirebirdSql.Data.FirebirdClient.FbCommand FbCommand2;
+		protected FirebirdSql.Data.FirebirdClient.FbCommand FbCommand3;
+		protected FirebirdSql.Data.FirebirdClient.FbCommand FbCommand4;
+		protected FirebirdSql.Data.FirebirdClient.FbCommand cmdEspecialidade;
 		protected System.Data.DataSet dsMedico;
 		protected System.Data.DataTable Table;
 		protected System.Data.DataColumn COD_MEDICO;
@@ -32,13 +32,13 @@ namespace cadmedico
 		private void InitializeComponent()
 		{
 			System.Configuration.AppSettingsReader _AppSettingsReader_1 = new System.Configuration.AppSettingsReader();
-			this.conn = new FirebirdSql.Data.Firebird.FbConnection();
-			this.FbDataAdapter1 = new FirebirdSql.Data.Firebird.FbDataAdapter();
-			this.FbCommand4 = new FirebirdSql.Data.Firebird.FbCommand();
-			this.FbCommand2 = new FirebirdSql.Data.Firebird.FbCommand();
-			this.FbCommand1 = new FirebirdSql.Data.Firebird.FbCommand();
-			this.FbCommand3 = new FirebirdSql.Data.Firebird.FbCommand();
-			this.cmdEspecialidade = new FirebirdSql.Data.Firebird.FbCommand();
+			this.conn = new FirebirdSql.Data.FirebirdClient.FbConnection();
+			this.FbDataAdapter1 = new FirebirdSql.Data.FirebirdClient.FbDataAdapter();
+			this.FbCommand4 = new FirebirdSql.Data.FirebirdClient.FbCommand();
+			this.FbCommand2 = new FirebirdSql.Data.FirebirdClient.FbCommand();
+			this.FbCommand1 = new FirebirdSql.Data.FirebirdClient.FbCommand();
+			this.FbCommand3 = new FirebirdSql.Data.FirebirdClient.FbCommand();
+			this.cmdEspecialidade = new FirebirdSql.Data.FirebirdClient.FbCommand();
 			this.dsMedico = new System.Data.DataSet();
 			this.Table = new System.Data.DataTable();
 			this.COD_MEDICO = new System.Data.DataColumn();
@@ -65,43 +65,43 @@ namespace cadmedico
 			// 
 			this.FbCommand4.CommandText = "DELETE FROM MEDICO WHERE COD_MEDICO = @p1";
 			this.FbCommand4.Connection = this.conn;
-			this.FbCommand4.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p1", FirebirdSql.Data.Firebird.FbDbType.Integer, 4, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "COD_MEDICO", System.Data.DataRowVersion.Original, null));
-			this.FbCommand4.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p2", FirebirdSql.Data.Firebird.FbDbType.VarChar, 50, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "NOME", System.Data.DataRowVersion.Original, null));
-			this.FbCommand4.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p3", FirebirdSql.Data.Firebird.FbDbType.Integer, 4, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "COD_ESPECIALIDADE", System.Data.DataRowVersion.Original, null));
-			this.FbCommand4.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p4", FirebirdSql.Data.Firebird.FbDbType.VarChar, 10, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "CRM", System.Data.DataRowVersion.Original, null));
-			this.FbCommand4.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p5", FirebirdSql.Data.Firebird.FbDbType.VarChar, 1, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "SEXO", System.Data.DataRowVersion.Original, null));
+			this.FbCommand4.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p1", FirebirdSql.Data.FirebirdClient.FbDbType.Integer, 4, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "COD_MEDICO", System.Data.DataRowVersion.Original, null));
+			this.FbCommand4.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p2", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar, 50, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "NOME", System.Data.DataRowVersion.Original, null));
+			this.FbCommand4.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p3", FirebirdSql.Data.FirebirdClient.FbDbType.Integer, 4, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "COD_ESPECIALIDADE", System.Data.DataRowVersion.Original, null));
+			this.FbCommand4.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p4", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar, 10, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "CRM", System.Data.DataRowVersion.Original, null));
+			this.FbCommand4.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p5", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar, 1, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "SEXO", System.Data.DataRowVersion.Original, null));
 			// 
 			// FbCommand2
 			// 
 			this.FbCommand2.CommandText = "INSERT INTO MEDICO (COD_MEDICO,NOME,COD_ESPECIALIDADE,CRM,SEXO) VALUES (@p1,@p2,@p" +
 				"3,@p4,@p5)";
 			this.FbCommand2.Connection = this.conn;
-			this.FbCommand2.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p1", FirebirdSql.Data.Firebird.FbDbType.Integer, 4, "COD_MEDICO"));
-			this.FbCommand2.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p2", FirebirdSql.Data.Firebird.FbDbType.VarChar, 50, "NOME"));
-			this.FbCommand2.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p3", FirebirdSql.Data.Firebird.FbDbType.Integer, 4, "COD_ESPECIALIDADE"));
-			this.FbCommand2.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p4", FirebirdSql.Data.Firebird.FbDbType.VarChar, 10, "CRM"));
-			this.FbCommand2.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p5", FirebirdSql.Data.Firebird.FbDbType.VarChar, 1, "SEXO"));
+			this.FbCommand2.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p1", FirebirdSql.Data.FirebirdClient.FbDbType.Integer, 4, "COD_MEDICO"));
+			this.FbCommand2.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p2", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar, 50, "NOME"));
+			this.FbCommand2.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p3", FirebirdSql.Data.FirebirdClient.FbDbType.Integer, 4, "COD_ESPECIALIDADE"));
+			this.FbCommand2.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p4", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar, 10, "CRM"));
+			this.FbCommand2.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p5", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar, 1, "SEXO"));
 			// 
 			// FbCommand1
 			// 
 			this.FbCommand1.CommandText = "select * from MEDICO where COD_MEDICO = @COD_MEDICO";
 			this.FbCommand1.Connection = this.conn;
-			this.FbCommand1.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@COD_MEDICO", FirebirdSql.Data.Firebird.FbDbType.Integer));
+			this.FbCommand1.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@COD_MEDICO", FirebirdSql.Data.FirebirdClient.FbDbType.Integer));
 			// 
 			// FbCommand3
 			// 
 			this.FbCommand3.CommandText = @"UPDATE MEDICO SET COD_MEDICO = @p1,NOME = @p2,COD_ESPECIALIDADE = @p3,CRM = @p4,SEXO = @p5 WHERE COD_MEDICO = @p6";
 			this.FbCommand3.Connection = this.conn;
-			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p1", FirebirdSql.Data.Firebird.FbDbType.Integer, 4, "COD_MEDICO"));
-			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p2", FirebirdSql.Data.Firebird.FbDbType.VarChar, 50, "NOME"));
-			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p3", FirebirdSql.Data.Firebird.FbDbType.Integer, 4, "COD_ESPECIALIDADE"));
-			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p4", FirebirdSql.Data.Firebird.FbDbType.VarChar, 10, "CRM"));
-			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p5", FirebirdSql.Data.Firebird.FbDbType.VarChar, 1, "SEXO"));
-			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p6", FirebirdSql.Data.Firebird.FbDbType.Integer, 4, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "COD_MEDICO", System.Data.DataRowVersion.Original, null));
-			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p7", FirebirdSql.Data.Firebird.FbDbType.VarChar, 50, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "NOME", System.Data.DataRowVersion.Original, null));
-			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p8", FirebirdSql.Data.Firebird.FbDbType.Integer, 4, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "COD_ESPECIALIDADE", System.Data.DataRowVersion.Original, null));
-			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p9", FirebirdSql.Data.Firebird.FbDbType.VarChar, 10, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "CRM", System.Data.DataRowVersion.Original, null));
-			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@p10", FirebirdSql.Data.Firebird.FbDbType.VarChar, 1, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "SEXO", System.Data.DataRowVersion.Original, null));
+			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p1", FirebirdSql.Data.FirebirdClient.FbDbType.Integer, 4, "COD_MEDICO"));
+			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p2", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar, 50, "NOME"));
+			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p3", FirebirdSql.Data.FirebirdClient.FbDbType.Integer, 4, "COD_ESPECIALIDADE"));
+			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p4", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar, 10, "CRM"));
+			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p5", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar, 1, "SEXO"));
+			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p6", FirebirdSql.Data.FirebirdClient.FbDbType.Integer, 4, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "COD_MEDICO", System.Data.DataRowVersion.Original, null));
+			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p7", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar, 50, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "NOME", System.Data.DataRowVersion.Original, null));
+			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p8", FirebirdSql.Data.FirebirdClient.FbDbType.Integer, 4, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "COD_ESPECIALIDADE", System.Data.DataRowVersion.Original, null));
+			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p9", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar, 10, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "CRM", System.Data.DataRowVersion.Original, null));
+			this.FbCommand3.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@p10", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar, 1, System.Data.ParameterDirection.Input, false, ((byte) (0)), ((byte) (0)), "SEXO", System.Data.DataRowVersion.Original, null));
 			// 
 			// cmdEspecialidade
 			// 

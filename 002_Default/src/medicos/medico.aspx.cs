@@ -10,7 +10,7 @@ namespace medicos
 	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using FirebirdSql.Data.Firebird;
+	using FirebirdSql.Data.FirebirdClient;
 	
 	
 	/// <summary>
@@ -24,13 +24,13 @@ namespace medicos
 		
 		protected System.Web.UI.WebControls.Button Button1;
 		
-		protected FirebirdSql.Data.Firebird.FbConnection conn;
+		protected FirebirdSql.Data.FirebirdClient.FbConnection conn;
 		
-		protected FirebirdSql.Data.Firebird.FbDataAdapter FbDataAdapter1;
+		protected FirebirdSql.Data.FirebirdClient.FbDataAdapter FbDataAdapter1;
 		
-		protected FirebirdSql.Data.Firebird.FbCommand FbCommand1;
+		protected FirebirdSql.Data.FirebirdClient.FbCommand FbCommand1;
 		
-		protected FirebirdSql.Data.Firebird.FbCommand cmdEspecialidade;
+		protected FirebirdSql.Data.FirebirdClient.FbCommand cmdEspecialidade;
 		
 		protected System.Web.UI.WebControls.TextBox txtNome;
 		
@@ -50,16 +50,16 @@ namespace medicos
 		
 		protected System.Data.DataColumn COD_ESPECIALIDADE;
 		
-		protected FirebirdSql.Data.Firebird.FbCommand FbCommand2;
+		protected FirebirdSql.Data.FirebirdClient.FbCommand FbCommand2;
 		
 		private void InitializeComponent()
 		{
 			System.Configuration.AppSettingsReader configurationAppSettings = new System.Configuration.AppSettingsReader();
-			this.conn = new FirebirdSql.Data.Firebird.FbConnection();
-			this.FbDataAdapter1 = new FirebirdSql.Data.Firebird.FbDataAdapter();
-			this.FbCommand2 = new FirebirdSql.Data.Firebird.FbCommand();
-			this.FbCommand1 = new FirebirdSql.Data.Firebird.FbCommand();
-			this.cmdEspecialidade = new FirebirdSql.Data.Firebird.FbCommand();
+			this.conn = new FirebirdSql.Data.FirebirdClient.FbConnection();
+			this.FbDataAdapter1 = new FirebirdSql.Data.FirebirdClient.FbDataAdapter();
+			this.FbCommand2 = new FirebirdSql.Data.FirebirdClient.FbCommand();
+			this.FbCommand1 = new FirebirdSql.Data.FirebirdClient.FbCommand();
+			this.cmdEspecialidade = new FirebirdSql.Data.FirebirdClient.FbCommand();
 			this.dsMedico = new System.Data.DataSet();
 			this.Table = new System.Data.DataTable();
 			this.COD_MEDICO = new System.Data.DataColumn();
@@ -86,7 +86,7 @@ namespace medicos
 									new System.Data.Common.DataColumnMapping("COD_ESPECIALIDADE", "COD_ESPECIALIDADE")})});
 			this.FbCommand2.CommandText = "delete from MEDICO where COD_MEDICO = @COD_MEDICO";
 			this.FbCommand2.Connection = this.conn;
-			this.FbCommand2.Parameters.Add(new FirebirdSql.Data.Firebird.FbParameter("@COD_MEDICO", FirebirdSql.Data.Firebird.FbDbType.Integer, 0, System.Data.ParameterDirection.Input, false, ((byte)(0)), ((byte)(0)), "COD_MEDICO", System.Data.DataRowVersion.Original, null));
+			this.FbCommand2.Parameters.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@COD_MEDICO", FirebirdSql.Data.FirebirdClient.FbDbType.Integer, 0, System.Data.ParameterDirection.Input, false, ((byte)(0)), ((byte)(0)), "COD_MEDICO", System.Data.DataRowVersion.Original, null));
 			this.FbCommand1.CommandText = "select M.COD_MEDICO, M.NOME,  E.DESCRICAO AS ESPECIALIDADE,\r\nM.COD_ESPECIALIDADE\r\n" +
 			"from MEDICO M\r\nINNER JOIN ESPECIALIDADE E ON E.COD_ESPECIALIDADE = M.COD_ESPECIA" +
 			"LIDADE\r\norder by M.NOME";
@@ -136,15 +136,15 @@ namespace medicos
 		
 		private void DataGrid1_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			// Rows[index] uses the item's DataSetIndex, so the row is looked up by position in the
-			// bound source.
+			// DataSetIndex is the item's position in the bound source, the table's DefaultView, so
+			// the row is looked up in that view, whatever its sort and filter.
 			dsMedico = (System.Data.DataSet)(this.Session["dsMedico"]);
 			int index = e.Item.DataSetIndex;
-			dsMedico.Tables[0].Rows[index].Delete();
+			dsMedico.Tables[0].DefaultView[index].Delete();
 			// Sends the pending delete to MEDICO, then stores the changed DataSet back in Session
 			// for later postbacks.
 			this.FbDataAdapter1.Update(dsMedico);
-			this.DataGrid1.DataSource = dsMedico;
+			this.DataGrid1.DataSource = dsMedico.Tables[0].DefaultView;
 			this.Session["dsMedico"] = dsMedico;
 			this.DataGrid1.DataBind();
 		}
@@ -170,7 +170,11 @@ namespace medicos
 		
 		private void DataGrid1_ItemCreated(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
 		{
-			// Header, footer and pager items have no LinkBtnDelete, so lb can be null.
+			// Only data items hold LinkBtnDelete. Under Mono's System.Web, FindControl on the header
+			// or pager item leaves their auto-named sort and page links unfindable on the next
+			// postback, so those items are not searched.
+			if (e.Item.ItemType != ListItemType.Item && e.Item.ItemType != ListItemType.AlternatingItem)
+				return;
 			LinkButton lb = e.Item.FindControl("LinkBtnDelete") as LinkButton;
 			// When the prompt is cancelled, confirm returns false and the delete postback is not
 			// sent.
@@ -181,7 +185,7 @@ namespace medicos
 		{
 			dsMedico = (System.Data.DataSet)(this.Session["dsMedico"]);
 			DataGrid1.CurrentPageIndex = e.NewPageIndex;
-			this.DataGrid1.DataSource = dsMedico;
+			this.DataGrid1.DataSource = dsMedico.Tables[0].DefaultView;
 			this.DataGrid1.DataBind();
 		}
 		
@@ -195,6 +199,7 @@ namespace medicos
 				{
 					this.FbDataAdapter1.Fill(dsMedico);
 					this.Session["dsMedico"] = dsMedico;
+					this.DataGrid1.DataSource = dsMedico.Tables[0].DefaultView;
 					this.DataGrid1.DataBind();
 					// The reader is consumed by DataBind while the connection is still open.
 					// Closing first would leave nothing to read.

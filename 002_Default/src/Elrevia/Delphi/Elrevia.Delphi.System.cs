@@ -2,6 +2,7 @@ namespace Elrevia.Delphi
 {
 	using System;
 	using System.IO;
+	using Text = Elrevia.Delphi.Units.System.Text;
 	
 	
 	[TUnitName("Elrevia.Delphi.System")]
@@ -56,25 +57,6 @@ namespace Elrevia.Delphi
 		}
 		
 		public EInvalidInput(string message, Exception innerException) : 
-				base(message, innerException)
-		{
-		}
-	}
-	
-	[TUnitName("Elrevia.Delphi.System")]
-	public class EClassDelegatorError : Exception
-	{
-		
-		public EClassDelegatorError()
-		{
-		}
-		
-		public EClassDelegatorError(string message) : 
-				base(message)
-		{
-		}
-		
-		public EClassDelegatorError(string message, Exception innerException) : 
 				base(message, innerException)
 		{
 		}
