@@ -141,6 +141,9 @@ namespace medicos
 			dsMedico = (System.Data.DataSet)(this.Session["dsMedico"]);
 			int index = e.Item.DataSetIndex;
 			dsMedico.Tables[0].DefaultView[index].Delete();
+			// Deleting the only row of the last page shows the page before it, not an empty one.
+			if (this.DataGrid1.Items.Count == 1 && this.DataGrid1.CurrentPageIndex > 0)
+				this.DataGrid1.CurrentPageIndex--;
 			// Sends the pending delete to MEDICO, then stores the changed DataSet back in Session
 			// for later postbacks.
 			this.FbDataAdapter1.Update(dsMedico);
@@ -242,6 +245,8 @@ namespace medicos
 				filter.AppendFormat(" and COD_ESPECIALIDADE = {0} ", this.dropEspecialidade.SelectedValue);
 			}
 			dsMedico.Tables[0].DefaultView.RowFilter = filter.ToString();
+			// A new filter starts at the first page; the current one may lie past the filtered rows.
+			this.DataGrid1.CurrentPageIndex = 0;
 			this.DataGrid1.DataSource = dsMedico.Tables[0].DefaultView;
 			this.DataGrid1.DataBind();
 		}
