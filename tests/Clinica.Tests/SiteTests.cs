@@ -5,7 +5,7 @@ namespace Clinica.Tests
 	public class SiteTests
 	{
 		[Fact]
-		public void Home_page_comes_through_the_master_page_with_the_menu()
+		public void Home_page_comes_through_the_master_page_and_its_menu_opens_every_page()
 		{
 			var browser = new Browser();
 			browser.Open("Default.aspx");
@@ -17,15 +17,6 @@ namespace Clinica.Tests
 				next.Open(page);
 				Assert.Contains("<h1>" + heading + "</h1>", next.Html);
 			}
-		}
-
-		[Fact]
-		public void Patients_page_opens_with_the_menu()
-		{
-			var browser = new Browser();
-			browser.Open("pacientes.aspx");
-			Assert.Contains("<h1>Pacientes</h1>", browser.Html);
-			Assert.Contains("href=\"medicos.aspx\"", browser.Html);
 		}
 	}
 }
