@@ -51,8 +51,7 @@ namespace Clinica.Tests
 		/// <summary>Clicks a submit button, with the form's values and the given changes.</summary>
 		public void Click(string buttonId, params (string id, string value)[] changes)
 		{
-			string button = Regex.Match(Html, "<input [^>]*name=\"[^\"]*\\$" + buttonId + "\"[^>]*>").Value;
-			PostBack("", changes.Append((buttonId, Attr(button, "value"))).ToArray());
+			PostBack("", changes.Append((buttonId, Value(buttonId))).ToArray());
 		}
 
 		/// <summary>Clicks the post-back link with that text, the first after the given text.</summary>
