@@ -50,7 +50,7 @@ namespace Elrevia.Delphi
 			if ((t.Reader) != null)
 				((System.IO.StreamReader)t.Reader).BaseStream.Close();
 			if ((t.Writer) != null)
-				((System.IO.StreamWriter)t.Writer).BaseStream.Close();
+				((System.IO.StreamWriter)t.Writer).Close();
 			t.Reader = null;
 			t.Writer = null;
 			t.Mode = fmClosed;

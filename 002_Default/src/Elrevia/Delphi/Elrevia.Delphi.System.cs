@@ -65,7 +65,7 @@ namespace Elrevia.Delphi
 	internal class FileTextDevice : ITextDeviceFactory
 	{
 		public int Open(Text t, ushort Mode) { int result = 0;
-			if (t.Mode - 0xD7B1 <= 2) {
+			if ((ushort)(t.Mode - 0xD7B1) <= 2) {
 				if (Mode == 0xD7B1) {
 					// The reader uses AnsiEncoding, and the true argument lets a byte order mark
 					// override it.
@@ -89,7 +89,7 @@ namespace Elrevia.Delphi
 				((StreamReader)t.Reader).BaseStream.Close();
 			}
 			if (t.Writer != null) {
-				((StreamWriter)t.Writer).BaseStream.Close();
+				((StreamWriter)t.Writer).Close();
 			}
 			// Both are cleared and Mode is set to 0xD7B0 so that a later Open test sees the device
 			// as closed.
