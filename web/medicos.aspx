@@ -7,7 +7,7 @@ Especialidade: <asp:DropDownList id="dropEspecialidade" runat="server" AutoPostB
 <asp:Button id="Button2" runat="server" Text="Filtrar" />
 <asp:Button id="Button1" runat="server" Text="Novo" />
 </p>
-<asp:DataGrid id="DataGrid1" runat="server" AutoGenerateColumns="False" AllowSorting="True" AllowPaging="True" PageSize="10">
+<asp:DataGrid id="DataGrid1" runat="server" DataKeyField="COD_MEDICO" AutoGenerateColumns="False" AllowSorting="True" AllowPaging="True" PageSize="10">
 <PagerStyle Mode="NumericPages" />
 <Columns>
 <asp:HyperLinkColumn HeaderText="Nome" DataTextField="NOME" DataNavigateUrlField="COD_MEDICO" DataNavigateUrlFormatString="cadmedico.aspx?cod={0}" SortExpression="NOME" />

@@ -41,5 +41,19 @@ namespace Clinica.Tests
 			Assert.EndsWith("/medicos.aspx", browser.Url.AbsoluteUri);
 			Assert.Equal(new[] { (codes[0], "Ana Souza", Cardiologia, "1234", "M"), (codes[1], "Bruna Conceição", Dermatologia, "999", "F") }, Medicos());
 		}
+
+		[Fact]
+		public void Edit_saves_that_doctor_after_another_form_or_a_lost_session()
+		{
+			int[] codes = Reset(("Ana Souza", Cardiologia), ("Bruno Lima", ClinicaGeral));
+			browser.Open("cadmedico.aspx?cod=" + codes[0]);
+			browser.Open("cadmedico.aspx?cod=" + codes[1]);
+			browser.Back();
+			browser.Click("btnSalvar", ("txtNome", "Ana Lima"));
+			browser.Open("cadmedico.aspx?cod=" + codes[1]);
+			browser.LoseSession();
+			browser.Click("btnSalvar", ("txtNome", "Bruno Souza"));
+			Assert.Equal(new[] { (codes[0], "Ana Lima"), (codes[1], "Bruno Souza") }, Medicos().Select(m => (m.cod, m.nome)));
+		}
 	}
 }

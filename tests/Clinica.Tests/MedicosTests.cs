@@ -86,6 +86,27 @@ namespace Clinica.Tests
 			Assert.DoesNotContain(second, browser.Grid().Select(r => r.nome));
 			// Still sorted by specialty: the 8 left in Cardiologia, then Clínica Geral.
 			Assert.Equal(Enumerable.Repeat("Cardiologia", 8).Concat(Enumerable.Repeat("Clínica Geral", 2)), browser.Grid().Select(r => r.especialidade));
+			// The same delete sent again from the page before deletes nothing more.
+			browser.Back();
+			browser.ClickLink("Excluir", ">" + second + "<");
+			Assert.Equal(16, Medicos().Count);
+			// Back from a doctor's form, the list still deletes the doctor clicked.
+			var (first, third) = (browser.Grid()[0], browser.Grid()[2]);
+			browser.Open(third.href);
+			browser.Back();
+			browser.ClickLink("Excluir", ">" + first.nome + "<");
+			Assert.Equal(Doctors.Select(d => d.nome).Except(new[] { second, first.nome }).OrderBy(n => n), Medicos().Select(m => m.nome).OrderBy(n => n));
+		}
+
+		[Fact]
+		public void A_lost_session_reads_the_doctors_again()
+		{
+			browser.ClickLink("Especialidade");
+			var second = browser.Grid()[1].nome;
+			browser.LoseSession();
+			browser.ClickLink("Excluir", ">" + second + "<");
+			Assert.Equal(Doctors.Select(d => d.nome).Where(n => n != second).OrderBy(n => n), Medicos().Select(m => m.nome).OrderBy(n => n));
+			Assert.DoesNotContain(second, browser.Grid().Select(r => r.nome));
 		}
 
 		[Fact]

@@ -17,12 +17,26 @@ namespace Clinica.Tests
 	public sealed class Browser
 	{
 		static readonly Uri Base = new Uri(Environment.GetEnvironmentVariable("CLINICA_URL") ?? "http://127.0.0.1:8080/");
-		readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = Base };
+		readonly CookieContainer cookies = new CookieContainer();
+		readonly HttpClient client;
+		readonly Stack<(string, Uri)> history = new Stack<(string, Uri)>();
+
+		public Browser() => client = new HttpClient(new HttpClientHandler { CookieContainer = cookies }) { BaseAddress = Base };
 
 		public string Html { get; private set; }
 		public Uri Url { get; private set; }
 
 		public void Open(string path) => Read(client.GetAsync(path).Result);
+
+		/// <summary>Shows the page before, as the browser keeps it, without asking the site.</summary>
+		public void Back() => (Html, Url) = history.Pop();
+
+		/// <summary>Forgets the session cookie, as when the session expires or the site restarts.</summary>
+		public void LoseSession()
+		{
+			foreach (Cookie cookie in cookies.GetCookies(Base))
+				cookie.Expired = true;
+		}
 
 		/// <summary>Posts the form with its hidden, text and selected values, the given changes and the event target.</summary>
 		public void PostBack(string target, params (string id, string value)[] changes)
@@ -87,6 +101,8 @@ namespace Clinica.Tests
 
 		void Read(HttpResponseMessage response)
 		{
+			if (Html != null)
+				history.Push((Html, Url));
 			Url = response.RequestMessage.RequestUri;
 			Html = response.Content.ReadAsStringAsync().Result;
 			Assert.True(response.IsSuccessStatusCode, Html);

@@ -177,8 +177,16 @@ namespace cadmedico
 			{
 				// The edit path reuses the DataSet kept in Session at load, so the row still
 				// carries its original values, and the UPDATE's WHERE (@p6, Original version)
-				// matches the loaded COD_MEDICO.
-				this.dsMedico = this.Session["dsMedico"] as System.Data.DataSet;
+				// matches the loaded COD_MEDICO. When the session lost it, or has since loaded
+				// another doctor's form, this doctor is read again.
+				System.Data.DataSet kept = this.Session["dsCadMedico"] as System.Data.DataSet;
+				if (kept != null && kept.Tables[0].Rows[0]["COD_MEDICO"].ToString() == this.Request["cod"])
+					this.dsMedico = kept;
+				else
+				{
+					this.FbDataAdapter1.SelectCommand.Parameters[0].Value = this.Request["cod"];
+					this.FbDataAdapter1.Fill(this.dsMedico);
+				}
 				row = this.dsMedico.Tables[0].Rows[0];
 			}
 			row["NOME"] = this.txtNome.Text;
@@ -214,8 +222,9 @@ namespace cadmedico
 					{
 						this.FbDataAdapter1.SelectCommand.Parameters[0].Value = this.Request["cod"];
 						this.FbDataAdapter1.Fill(this.dsMedico);
-						// The filled DataSet is kept here for the save click.
-						this.Session["dsMedico"] = this.dsMedico;
+						// The filled DataSet is kept here for the save click, under a key of its
+						// own: the doctors list keeps its DataSet under "dsMedico".
+						this.Session["dsCadMedico"] = this.dsMedico;
 						this.txtNome.Text = this.dsMedico.Tables[0].Rows[0]["NOME"].ToString();
 						this.txtCRM.Text = this.dsMedico.Tables[0].Rows[0]["CRM"].ToString();
 						((System.Web.UI.WebControls.ListControl) (this.dropSexo)).SelectedValue = this.dsMedico.Tables[0].Rows[0]["SEXO"].ToString();

@@ -15,7 +15,7 @@ namespace medicos
 	
 	/// <summary>
 	/// Doctor list. The DataSet filled on the first request lives in Session, and every later event
-	/// works on that copy rather than querying again.
+	/// works on that copy rather than querying again, unless the session has lost it.
 	/// </summary>
 	[TUnitName("medicos")]
 	public class TFrmMedico : System.Web.UI.Page
@@ -136,11 +136,12 @@ namespace medicos
 		
 		private void DataGrid1_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			// DataSetIndex is the item's position in the bound source, the table's DefaultView, so
-			// the row is looked up in that view, whatever its sort and filter.
+			// The row is found by the COD_MEDICO that the grid kept for the clicked item, so it is
+			// the doctor shown, whatever the sort, the filter or the DataSet now in Session; a doctor
+			// already deleted (the same delete sent again) is not found and nothing is deleted.
 			dsMedico = (System.Data.DataSet)(this.Session["dsMedico"]);
-			int index = e.Item.DataSetIndex;
-			dsMedico.Tables[0].DefaultView[index].Delete();
+			object key = this.DataGrid1.DataKeys[e.Item.ItemIndex];
+			dsMedico.Tables[0].Rows.Find(key)?.Delete();
 			// Deleting the only row of the last page shows the page before it, not an empty one.
 			if (this.DataGrid1.Items.Count == 1 && this.DataGrid1.CurrentPageIndex > 0)
 				this.DataGrid1.CurrentPageIndex--;
@@ -194,7 +195,8 @@ namespace medicos
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			// Loads only on the first request. Postbacks rely on Session and on view state.
+			// Loads on the first request. Postbacks rely on Session and on view state; one whose
+			// session expired or whose site restarted reads the doctors again first.
 			if (!this.IsPostBack)
 			{
 				this.conn.Open();
@@ -218,6 +220,11 @@ namespace medicos
 					// Closes the connection even when fill or binding throws.
 					this.conn.Close();
 				}
+			}
+			else if (this.Session["dsMedico"] == null)
+			{
+				this.FbDataAdapter1.Fill(dsMedico);
+				this.Session["dsMedico"] = dsMedico;
 			}
 		}
 		
