@@ -169,7 +169,7 @@ namespace cadmedico
 		private void btnSalvar_Click(object sender, System.EventArgs e)
 		{
 			System.Data.DataRow row;
-			if (Elrevia.Delphi.Units.System.hf(this.Request["cod"], null) == 0)
+			if (Elrevia.Delphi.Units.System.CompareStrings(this.Request["cod"], null) == 0)
 			{
 				row = this.dsMedico.Tables[0].NewRow();
 			}
@@ -194,7 +194,7 @@ namespace cadmedico
 			row["SEXO"] = ((System.Web.UI.WebControls.ListControl) (this.dropSexo)).SelectedValue.ToString();
 			// SelectedValue is a string; the DataRow converts it to the int column.
 			row["COD_ESPECIALIDADE"] = ((System.Web.UI.WebControls.ListControl) (this.dropEspecialidade)).SelectedValue.ToString();
-			if (Elrevia.Delphi.Units.System.hf(this.Request["cod"], null) == 0)
+			if (Elrevia.Delphi.Units.System.CompareStrings(this.Request["cod"], null) == 0)
 			{
 				// A new row only reaches the INSERT once it is added to the table; COD_MEDICO
 				// keeps its default of 0.
@@ -218,7 +218,7 @@ namespace cadmedico
 					// connection.
 					this.dropEspecialidade.DataSource = this.cmdEspecialidade.ExecuteReader();
 					this.dropEspecialidade.DataBind();
-					if (Elrevia.Delphi.Units.System.hf(this.Request["cod"], null) != 0)
+					if (Elrevia.Delphi.Units.System.CompareStrings(this.Request["cod"], null) != 0)
 					{
 						this.FbDataAdapter1.SelectCommand.Parameters[0].Value = this.Request["cod"];
 						this.FbDataAdapter1.Fill(this.dsMedico);

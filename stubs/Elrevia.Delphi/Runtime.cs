@@ -184,7 +184,7 @@ namespace Elrevia.Delphi.Units
 		public static readonly global::System.Text.Encoding AnsiEncoding = global::System.Text.Encoding.Default;
 
 		/// <summary>Compares two strings ordinally, a null counting as ""; 0 when they are equal.</summary>
-		public static int hf(string left, string right)
+		public static int CompareStrings(string left, string right)
 		{
 			return string.CompareOrdinal(left ?? "", right ?? "");
 		}
