@@ -31,7 +31,7 @@ namespace cadmedico
 		
 		private void InitializeComponent()
 		{
-			System.Configuration.AppSettingsReader _AppSettingsReader_1 = new System.Configuration.AppSettingsReader();
+			System.Configuration.AppSettingsReader configurationAppSettings = new System.Configuration.AppSettingsReader();
 			this.conn = new FirebirdSql.Data.FirebirdClient.FbConnection();
 			this.FbDataAdapter1 = new FirebirdSql.Data.FirebirdClient.FbDataAdapter();
 			this.FbCommand4 = new FirebirdSql.Data.FirebirdClient.FbCommand();
@@ -52,7 +52,7 @@ namespace cadmedico
 			// 
 			// conn
 			// 
-			this.conn.ConnectionString = ((string) (_AppSettingsReader_1.GetValue("conn.ConnectionString", typeof(string))));
+			this.conn.ConnectionString = ((string) (configurationAppSettings.GetValue("conn.ConnectionString", typeof(string))));
 			// 
 			// FbDataAdapter1
 			// 
@@ -191,9 +191,9 @@ namespace cadmedico
 			}
 			row["NOME"] = this.txtNome.Text;
 			row["CRM"] = this.txtCRM.Text;
-			row["SEXO"] = ((System.Web.UI.WebControls.ListControl) (this.dropSexo)).SelectedValue.ToString();
+			row["SEXO"] = this.dropSexo.SelectedValue;
 			// SelectedValue is a string; the DataRow converts it to the int column.
-			row["COD_ESPECIALIDADE"] = ((System.Web.UI.WebControls.ListControl) (this.dropEspecialidade)).SelectedValue.ToString();
+			row["COD_ESPECIALIDADE"] = this.dropEspecialidade.SelectedValue;
 			if (Elrevia.Delphi.Units.System.CompareStrings(this.Request["cod"], null) == 0)
 			{
 				// A new row only reaches the INSERT once it is added to the table; COD_MEDICO
@@ -227,8 +227,8 @@ namespace cadmedico
 						this.Session["dsCadMedico"] = this.dsMedico;
 						this.txtNome.Text = this.dsMedico.Tables[0].Rows[0]["NOME"].ToString();
 						this.txtCRM.Text = this.dsMedico.Tables[0].Rows[0]["CRM"].ToString();
-						((System.Web.UI.WebControls.ListControl) (this.dropSexo)).SelectedValue = this.dsMedico.Tables[0].Rows[0]["SEXO"].ToString();
-						((System.Web.UI.WebControls.ListControl) (this.dropEspecialidade)).SelectedValue = this.dsMedico.Tables[0].Rows[0]["COD_ESPECIALIDADE"].ToString();
+						this.dropSexo.SelectedValue = this.dsMedico.Tables[0].Rows[0]["SEXO"].ToString();
+						this.dropEspecialidade.SelectedValue = this.dsMedico.Tables[0].Rows[0]["COD_ESPECIALIDADE"].ToString();
 					}
 				}
 				finally
