@@ -89,15 +89,14 @@ namespace Elrevia.Delphi
 				((StreamReader)t.Reader).BaseStream.Close();
 			}
 			if (t.Writer != null) {
-				((StreamWriter)t.Writer).Close();
+				t.Writer.Close();
 			}
 			// Both are cleared and Mode is set to 0xD7B0 so that a later Open test sees the device
 			// as closed.
 			t.Reader = null;
 			t.Writer = null;
 			t.Mode = 0xD7B0;
-			int result = 0;
-			return result;
+			return 0;
 		}
 		
 		public FileTextDevice()

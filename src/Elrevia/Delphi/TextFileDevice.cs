@@ -50,12 +50,11 @@ namespace Elrevia.Delphi
 			if ((t.Reader) != null)
 				((System.IO.StreamReader)t.Reader).BaseStream.Close();
 			if ((t.Writer) != null)
-				((System.IO.StreamWriter)t.Writer).Close();
+				t.Writer.Close();
 			t.Reader = null;
 			t.Writer = null;
 			t.Mode = fmClosed;
-			int result = 0;
-			return result;
+			return 0;
 		}
 
 		[ComVisible(false)]
