@@ -65,16 +65,16 @@ namespace Elrevia.Delphi
 	internal class FileTextDevice : ITextDeviceFactory
 	{
 		public int Open(Text t, ushort Mode) { int result = 0;
-			if ((ushort)(t.Mode - 0xD7B1) <= 2) {
-				if (Mode == 0xD7B1) {
+			if ((ushort)(t.Mode - TextFileDevice.fmInput) <= 2) {
+				if (Mode == TextFileDevice.fmInput) {
 					// The reader uses AnsiEncoding, and the true argument lets a byte order mark
 					// override it.
 					t.Reader = new StreamReader(t.Filename, Elrevia.Delphi.Units.System.AnsiEncoding, true);
 					t.Writer = null;
 				}
-				else if ((Mode & 0xD7B2) == 0xD7B2) {
-					// When Mode is 0xD7B3, the file is appended to instead of overwritten.
-					t.Writer = new StreamWriter(t.Filename, Mode == 0xD7B3);
+				else if ((Mode & TextFileDevice.fmOutput) == TextFileDevice.fmOutput) {
+					// When Mode is fmInOut, the file is appended to instead of overwritten.
+					t.Writer = new StreamWriter(t.Filename, Mode == TextFileDevice.fmInOut);
 					t.Reader = null;
 				}
 				if (result == 0) {
@@ -91,11 +91,11 @@ namespace Elrevia.Delphi
 			if (t.Writer != null) {
 				t.Writer.Close();
 			}
-			// Both are cleared and Mode is set to 0xD7B0 so that a later Open test sees the device
+			// Both are cleared and Mode is set to fmClosed so that a later Open test sees the device
 			// as closed.
 			t.Reader = null;
 			t.Writer = null;
-			t.Mode = 0xD7B0;
+			t.Mode = TextFileDevice.fmClosed;
 			return 0;
 		}
 		

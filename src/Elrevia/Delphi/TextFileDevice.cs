@@ -144,13 +144,13 @@ namespace Elrevia.Delphi
 		/// Mode values must stay consecutive in this order, because Open tests the range fmInput to
 		/// fmInOut.
 		/// </summary>
-		const ushort fmClosed = 55216;
+		internal const ushort fmClosed = 55216;
 
-		const ushort fmInput = 55217;
+		internal const ushort fmInput = 55217;
 
-		const ushort fmOutput = 55218;
+		internal const ushort fmOutput = 55218;
 
-		const ushort fmInOut = 55219;
+		internal const ushort fmInOut = 55219;
 
 		static TextFileDevice() {
 			RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Delphi.Units.System).TypeHandle);
